@@ -29,4 +29,29 @@ public class WheelTests {
 		Assert.Equal ("TrySelectCharacter 2", Press ("CloseBad"));
 		Shows ("HappyZhuanPan(Level1");
 	}
+
+	[Fact]
+	public void AVideoSpinsTheWheelToAPrizeThenOpensTheCharacterSelection (){
+		Press ("StartZhuanPan", 2);
+		Assert.Equal ("ObAd interstitial", Press ("RotateBad"));
+		Shows ("TipsPage(tips(text-03) btns(yes-v))");
+		// Closing the tips runs nothing; the video waits for the next confirm.
+		Assert.Empty (Press ("Onclick_Clesr"));
+		string spin = Press ("Onclick_Confirm");
+		int number = spin [spin.IndexOf ("Number:") + 7] - '0';
+		Time.RunFrames (3.5f);
+		Assert.InRange ((Angle - 60 * number + 45 + 720) % 360, 0, 60);
+		Shows ("prize prize" + number % 3 + " | HappyZhuanPan(bg(getBad) Level1");
+		Time.RunFrames (2);
+		Shows ("HappyZhuanPan(TipsPage(tips(text-02) btns(yes)) Level1");
+		Assert.Equal ("TrySelectCharacter 2", Press ("Onclick_Confirm"));
+		Assert.Empty (Press ("Onclick_Confirm"));
+	}
+
+	[Fact]
+	public void MoreGamesAndTheInterstitialReachTheBridgeAndAnUnaskedVideoChangesNothing (){
+		Assert.Equal ("UserDefined MoreGame 0", Press ("MoreGame"));
+		Assert.Equal ("ObAd interstitial", Press ("OBInsAd"));
+		Assert.Empty (Press ("OnShowVideoCallBack"));
+	}
 }
