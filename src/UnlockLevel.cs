@@ -8,9 +8,9 @@ public class UnlockLevel : MonoBehaviour {
 	private void Start(){
 		// The PlayerPrefs key is the object name, so each lockable level needs a unique name.
 		if (PlayerPrefs.GetString (gameObject.name, "lock") == "unlock") {
-			_parentBtn.interactable = false;
-		} else {
 			UnlockThis (gameObject.name);
+		} else {
+			_parentBtn.interactable = false;
 		}
 		HappyZhuanPanController.unlockCallBack += UnlockThis;
 	}

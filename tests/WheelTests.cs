@@ -54,4 +54,18 @@ public class WheelTests {
 		Assert.Equal ("ObAd interstitial", Press ("OBInsAd"));
 		Assert.Empty (Press ("OnShowVideoCallBack"));
 	}
+
+	[Fact]
+	public void AVideoUnlocksTheLevelAskedForUntilTheNextLaunch (){
+		File.Delete ("PlayerPrefs.txt");
+		Time.RunFrames (0.1f);
+		Shows ("Level1[locked](Lock1) Level2[locked](Lock2) Level3[locked](Lock3)");
+		Press ("ShowAdMessage", "Lock2");
+		Shows ("adMessageWindow");
+		Assert.StartsWith ("ObAd video", Press ("ShowAdToUnlockLevel"));
+		Shows ("(bg TipsPage(tips(text-01) btns(yes)) Level1[locked](Lock1) Level2 Level3[locked](Lock3) char");
+		_root = Program.Build ();
+		Time.RunFrames (0.1f);
+		Shows ("Level1[locked](Lock1) Level2 Level3[locked](Lock3)");
+	}
 }
