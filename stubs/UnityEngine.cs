@@ -30,11 +30,11 @@ namespace UnityEngine {
 
 		// Awake once, then OnEnable, when it turns active.
 		public void SetActive (bool value){
-			if (value && !activeSelf) {
-				activeSelf = true;
+			bool turnsActive = value && !activeSelf;
+			activeSelf = value;
+			if (turnsActive) {
 				_components.OfType<MonoBehaviour> ().ToList ().ForEach (behaviour => behaviour.Enable ());
 			}
-			activeSelf = value;
 		}
 
 		public T AddComponent<T> () where T : Component, new(){
@@ -159,9 +159,11 @@ namespace UnityEngine {
 
 	// A line a change in PlayerPrefs.txt; the last for a key counts.
 	public static class PlayerPrefs {
-		public static string GetString (string key, string defaultValue) => (File.Exists ("PlayerPrefs.txt") ? File.ReadLines ("PlayerPrefs.txt").LastOrDefault (line => line.StartsWith (key + "\t"))?.Substring (key.Length + 1) : null) ?? defaultValue;
+		private const string FileName = "PlayerPrefs.txt";
 
-		public static void SetString (string key, string value) => File.AppendAllText ("PlayerPrefs.txt", key + "\t" + value + "\n");
+		public static string GetString (string key, string defaultValue) => (File.Exists (FileName) ? File.ReadLines (FileName).LastOrDefault (line => line.StartsWith (key + "\t"))?.Substring (key.Length + 1) : null) ?? defaultValue;
+
+		public static void SetString (string key, string value) => File.AppendAllText (FileName, key + "\t" + value + "\n");
 	}
 }
 
