@@ -20,7 +20,7 @@ public static class Program {
 			Button button = Make ("Level" + level, root).AddComponent<Button> ();
 			Set (Make ("Lock" + level, button.gameObject).AddComponent<UnlockLevel> (), "_parentBtn", button);
 		}
-		// The fields that Unity's scene loading sets, before the root turns active.
+		// Set by Unity's scene loading, before the root turns active.
 		Set (wheel, "_bg", bg.transform);
 		Set (wheel, "_zhuanpan", Make ("zhuanpan", zhuanpanList).transform);
 		Set (wheel, "_zhuanpanList", zhuanpanList.transform);

@@ -40,9 +40,6 @@ namespace UnityEngine {
 		public T AddComponent<T> () where T : Component, new(){
 			T component = new T { gameObject = this };
 			_components.Add (component);
-			if (activeSelf) {
-				(component as MonoBehaviour)?.Enable ();
-			}
 			return component;
 		}
 
@@ -55,7 +52,7 @@ namespace UnityEngine {
 
 		public T GetComponent<T> () where T : Component => gameObject._components.OfType<T> ().FirstOrDefault ();
 
-		// Calls the method of that name, private ones too.
+		// By name, private ones too.
 		internal void Call (string methodName, object value = null){
 			object[] values = value == null ? new object[0] : new[] { value };
 			GetType ().GetMethod (methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, values.Select (v => v.GetType ()).ToArray ())?.Invoke (this, values);
@@ -177,6 +174,4 @@ namespace UnityEngine.UI {
 	}
 }
 
-namespace UnityEngine.SceneManagement {
-	public class SceneManager { }
-}
+namespace UnityEngine.SceneManagement { }
