@@ -77,6 +77,8 @@ public class HappyZhuanPanController : MonoBehaviour {
 		_getBad.gameObject.SetActive (false);
 		_showAdMassageWindow.SetActive (false);
 		_bg.gameObject.SetActive(true);
+		_isStart = true;
+		_rotateSpeed = 100;
 		yield return new WaitForSeconds (2f);
 		_nextTo.gameObject.SetActive (true);
 	}
@@ -221,6 +223,7 @@ public class HappyZhuanPanController : MonoBehaviour {
     }
     public void Onclick_Clesr() {
         TipsPage.SetActive(false);
+        _confirm = null;
     }
     public void OnShowVideoCallBack() {
         if (adType == "level")

@@ -15,6 +15,10 @@ public class UnlockLevel : MonoBehaviour {
 		HappyZhuanPanController.unlockCallBack += UnlockThis;
 	}
 
+	private void OnDestroy(){
+		HappyZhuanPanController.unlockCallBack -= UnlockThis;
+	}
+
 	public void UnlockThis(string name){
 		if (name == gameObject.name) {
 			_parentBtn.interactable = true;

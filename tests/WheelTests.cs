@@ -2,7 +2,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// One class: the tests share the engine stand-in, so they run one at a time.
+// In one class, as they share the stand-in.
 public class WheelTests {
 	private GameObject _root = Program.Build ();
 
@@ -10,7 +10,6 @@ public class WheelTests {
 
 	private float Angle => float.Parse (Program.Screen (_root).Split (' ') [1]);
 
-	// Gives what the press logged.
 	private string Press (string method, object value = null){
 		StringWriter log = new ();
 		System.Console.SetOut (log);
@@ -35,8 +34,6 @@ public class WheelTests {
 		Press ("StartZhuanPan", 2);
 		Assert.Equal ("ObAd interstitial", Press ("RotateBad"));
 		Shows ("TipsPage(tips(text-03) btns(yes-v))");
-		// Closing the tips runs nothing; the video waits for the next confirm.
-		Assert.Empty (Press ("Onclick_Clesr"));
 		string spin = Press ("Onclick_Confirm");
 		int number = spin [spin.IndexOf ("Number:") + 7] - '0';
 		Time.RunFrames (3.5f);
@@ -46,6 +43,11 @@ public class WheelTests {
 		Shows ("HappyZhuanPan(TipsPage(tips(text-02) btns(yes)) Level1");
 		Assert.Equal ("TrySelectCharacter 2", Press ("Onclick_Confirm"));
 		Assert.Empty (Press ("Onclick_Confirm"));
+		// Opened again, it spins idle.
+		Press ("StartZhuanPan", 2);
+		float angle = Angle;
+		Time.RunFrames (1);
+		Assert.Equal ((angle + 100) % 360, Angle % 360);
 	}
 
 	[Fact]
@@ -58,12 +60,16 @@ public class WheelTests {
 	[Fact]
 	public void AVideoUnlocksTheLevelAskedForUntilTheNextLaunch (){
 		File.Delete ("PlayerPrefs.txt");
+		Press ("RotateBad");
+		Assert.Empty (Press ("Onclick_Clesr"));
 		Time.RunFrames (0.1f);
 		Shows ("Level1[locked](Lock1) Level2[locked](Lock2) Level3[locked](Lock3)");
 		Press ("ShowAdMessage", "Lock2");
 		Shows ("adMessageWindow");
 		Assert.StartsWith ("ObAd video", Press ("ShowAdToUnlockLevel"));
 		Shows ("(bg TipsPage(tips(text-01) btns(yes)) Level1[locked](Lock1) Level2 Level3[locked](Lock3) char");
+		// The spin turned down stays undone.
+		Assert.Empty (Press ("Onclick_Confirm"));
 		_root = Program.Build ();
 		Time.RunFrames (0.1f);
 		Shows ("Level1[locked](Lock1) Level2 Level3[locked](Lock3)");
