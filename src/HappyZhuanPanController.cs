@@ -181,7 +181,7 @@ public class HappyZhuanPanController : MonoBehaviour {
     public void OBInsAd() {
         ExternalAndroidController.Inter.ObAd();
     }
-    public void OpenTips(int testNum, bool isVideo)
+    public void OpenTips(int textNum, bool isVideo)
     {
         TipsPage.SetActive(true);
         // Find returns null for a missing child, so these names must match the TipsPage hierarchy.
@@ -197,15 +197,15 @@ public class HappyZhuanPanController : MonoBehaviour {
         btnYV.SetActive(false);
 
         // Only values 1 to 3 show a text, and any other value leaves all three hidden.
-        if (testNum == 1)
+        if (textNum == 1)
         {
             text1.SetActive(true);
         }
-        if (testNum == 2)
+        if (textNum == 2)
         {
             text2.SetActive(true);
         }
-        if (testNum == 3)
+        if (textNum == 3)
         {
             text3.SetActive(true);
         }
