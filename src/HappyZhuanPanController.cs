@@ -38,8 +38,8 @@ public class HappyZhuanPanController : MonoBehaviour {
 	private bool _isStart = true;
 	private float _rotateSpeed = 100;
 	private string _btnName;
-	private delegate void MyDelegate();
-	private MyDelegate _confirm;
+	private delegate void ConfirmAction();
+	private ConfirmAction _confirm;
 
 	public delegate void MyDelegateCb(string name);
 	public static MyDelegateCb unlockCallBack;
